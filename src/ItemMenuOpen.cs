@@ -296,6 +296,7 @@ public class ItemMenuOpen : MonoSingleton<ItemMenuOpen>
 					{
 						character.RemoveComponent(eyebrowComponent);
 					}
+					character.AddComponentObject(componentDC);
 				}
 				else
 				{

@@ -134,7 +134,7 @@ public class ItemMenuTween : MonoBehaviour
 		// resets it.
 		if (saveComplete == true) {
 			MonoSingleton<Dialog>.Instance.OnShowDialog("Your picture already exists!\nDo you want to save it?", DialogOption.DO_YES_NO, (ResultOption _rs) => {
-				if (_rs == ResultOption.DO_YES) {
+				if (_rs == ResultOption.RS_YES) {
 					if (statusMenuTween) {
 						// The capture is passed to OnMoveDown as its callback rather than run
 						// here.
@@ -186,7 +186,7 @@ public class ItemMenuTween : MonoBehaviour
 	private void OnHomeClickHandle() {
 		if (saveComplete == false) {
 			MonoSingleton<Dialog>.Instance.OnShowDialog("Do you want to save your picture?", DialogOption.DO_YES_NO, delegate(ResultOption _rs) {
-				if (_rs == ResultOption.DO_YES) {		
+				if (_rs == ResultOption.RS_YES) {		
 					// Yes saves the picture and stays on this screen, so the home button has to be
 					// pressed again.
 					OnSaveImageClickHandle();

@@ -1,0 +1,4 @@
+public class CharacterConfig {
+	public string characterID;
+	public string characterName;
+}

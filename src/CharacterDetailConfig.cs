@@ -1,0 +1,4 @@
+public class CharacterDetailConfig {
+	public string characterID;
+	public string componentDetailID;
+}

@@ -1,0 +1,4 @@
+public enum DialogOption {
+	DO_YES,
+	DO_YES_NO
+}

@@ -1,0 +1,4 @@
+public enum ResultOption {
+	RS_YES,
+	RS_NO
+}
