@@ -28,8 +28,9 @@ namespace UnityEngine {
 
 		private static void Frame() {
 			time += frameTime;
-			// A coroutine resumes in the frame after its yield.
-			foreach (var coroutine in coroutines.Where(x => x.Key.gameObject.activeInHierarchy).ToList()) {
+			// A coroutine resumes in the frame after its yield; as in Unity, an inactive or destroyed object's stop.
+			coroutines.RemoveAll(x => !x.Key.gameObject.activeInHierarchy);
+			foreach (var coroutine in coroutines.ToList()) {
 				if (!coroutine.Value.MoveNext()) {
 					coroutines.Remove(coroutine);
 				}
