@@ -224,6 +224,7 @@ public class ItemMenuOpen : MonoSingleton<ItemMenuOpen>
 	public void InitCharacter(CharacterConfig _characterCF)
 	{
 		ClearComponentInCharacter();
+		componentDetailHistory.Clear();
 		/*Init head*/
 		var listDC = MonoSingleton<ResourceLoader>.Instance.GetCharacterDetailConfigs(_characterCF.characterID);
 		string relativePath = "boss/" + _characterCF.characterName.Trim();

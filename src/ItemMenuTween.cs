@@ -119,7 +119,7 @@ public class ItemMenuTween : MonoBehaviour
 
 	private void OnShareClickHanle() {
 		// Set before saving, so OnSaveImage writes Share.PNG and opens the share sheet instead of
-		// the success dialog. OnSaveImage clears the flag.
+		// the success dialog. OnSaveImage, or No to the "already exists" question, clears the flag.
 		sharing = true;
 
 		OnSaveImageClickHandle();
@@ -140,6 +140,9 @@ public class ItemMenuTween : MonoBehaviour
 						// here.
 						statusMenuTween.OnMoveDown(CaptureScreenShot);
 					}
+				}
+				else {
+					sharing = false;
 				}
 			});
 		}

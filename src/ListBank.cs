@@ -187,6 +187,7 @@ public class ListBank : MonoBehaviour {
 	/// </summary>
 	public void InitCharacter(CharacterConfig _characterCF) {
 		ClearComponentInCharacter ();
+		componentDetailHistory.Clear ();
 
 		List<CharacterDetailConfig> tmpCharacterDCS = MonoSingleton<ResourceLoader>.Instance.GetCharacterDetailConfigs (_characterCF.characterID);
 

@@ -9,7 +9,8 @@ public class DressingTests : Play {
 
 	[Fact]
 	public void ChoosingACharacterDressesItInItsDefaultsAsTheBaseline() {
-		Do("tap Play", "wait 1");
+		OpenCategory("C00001");
+		Do("tap Item 2", "tap Prev", "wait 1");
 		Assert.Contains("anna [anna]", Screen);
 		Do("tap bella");
 		Assert.Equal("bella", Character.GetComponent<Image>().sprite.name);

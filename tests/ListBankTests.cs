@@ -20,6 +20,9 @@ public class ListBankTests : Play {
 		Assert.Equal(0, PlayerPrefs.GetInt("Coin"));
 		Do("tap ListUndo");
 		Assert.False(Character.IsComponentInCharacterWithID("C00006"));
+		PlayerPrefs.SetInt("Coin", 10);
+		Do("tap ListSurprise", "tap bella", "tap ListUndo");
+		Assert.Equal(new[] { "CD0103", "CD0702", "CD0801", "CD0302", "CD0503" }, Worn());
 
 		ListBank.Instance.AddListComponentDetails("C00011");
 		Do("wait 1");

@@ -63,6 +63,10 @@ public class MenuTests : Play {
 		string printed = Printed("tap Share", "wait 1");
 		Assert.Contains("share: " + Path.Combine(saveFolder, "Share.PNG") + " | " + GameConfig.SHARE_SUBJECT + " | " + GameConfig.SHARE_TITLE + " | " + GameConfig.SHARE_MESSAGE, printed);
 		Assert.DoesNotContain("Dialog", Screen);
+
+		Do("tap Save", "wait 1", "tap Yes", "tap Share", "tap No", "tap Prev", "wait 1", "tap Next", "wait 1", "tap Save", "wait 1");
+		Assert.True(File.Exists(Path.Combine(saveFolder, "Screen2.PNG")));
+		Assert.Contains("Save your picture success!", Screen);
 	}
 
 	[Fact]
