@@ -198,10 +198,10 @@ public class ItemMenuTween : MonoBehaviour
 					if (gameStart != null) {
 						// Before the start screen is shown, the background goes back to the first
 						// C00010 entry.
-						var tmp = MonoSingleton<ResourceLoader>.Instance.GetComoponentDetailConfigs("C00010").FirstOrDefault();
-						var itmp = MonoSingleton<ResourceLoader>.Instance.GetComponentConfig(tmp.componentID);
-						string bgPath = "cloths" + "/" + itmp.componentName.Trim() + "/";
-						bgPath = bgPath + tmp.componentDetailPath.Trim();
+						var backgroundDC = MonoSingleton<ResourceLoader>.Instance.GetComoponentDetailConfigs("C00010").FirstOrDefault();
+						var component = MonoSingleton<ResourceLoader>.Instance.GetComponentConfig(backgroundDC.componentID);
+						string bgPath = "cloths" + "/" + component.componentName.Trim() + "/";
+						bgPath = bgPath + backgroundDC.componentDetailPath.Trim();
 						Sprite bg = Resources.Load<Sprite>(bgPath);
 
 						MonoSingleton<ItemMenuOpen>.Instance.background.sprite = bg;
@@ -220,10 +220,10 @@ public class ItemMenuTween : MonoBehaviour
 		}
 		else {
 			if (gameStart != null) {
-				var tmp = MonoSingleton<ResourceLoader>.Instance.GetComoponentDetailConfigs("C00010").FirstOrDefault();
-				var itmp = MonoSingleton<ResourceLoader>.Instance.GetComponentConfig(tmp.componentID);
-				string bgPath = "cloths" + "/" + itmp.componentName.Trim() + "/";
-				bgPath = bgPath + tmp.componentDetailPath.Trim();
+				var backgroundDC = MonoSingleton<ResourceLoader>.Instance.GetComoponentDetailConfigs("C00010").FirstOrDefault();
+				var component = MonoSingleton<ResourceLoader>.Instance.GetComponentConfig(backgroundDC.componentID);
+				string bgPath = "cloths" + "/" + component.componentName.Trim() + "/";
+				bgPath = bgPath + backgroundDC.componentDetailPath.Trim();
 				Sprite bg = Resources.Load<Sprite>(bgPath);
 
 				MonoSingleton<ItemMenuOpen>.Instance.background.sprite = bg;

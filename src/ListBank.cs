@@ -113,21 +113,21 @@ public class ListBank : MonoBehaviour {
 			return;
 		}
 
-		Character tmpCharacter = Instance.character;
-		ComponentConfig tmpConfig = MonoSingleton<ResourceLoader>.Instance.GetComponentConfig(_componentDC.componentID);
+		Character character = Instance.character;
+		ComponentConfig component = MonoSingleton<ResourceLoader>.Instance.GetComponentConfig(_componentDC.componentID);
 
 		// Picking the detail that is already worn does nothing and adds no history.
-		if (tmpCharacter.IsComponentInCharacterWithID(tmpConfig.componentID)) {
-			if (tmpCharacter.GetComponentInCharacterWithID (tmpConfig.componentID).componentDetailID.Equals(_componentDC.componentDetailID)) {
+		if (character.IsComponentInCharacterWithID(component.componentID)) {
+			if (character.GetComponentInCharacterWithID (component.componentID).componentDetailID.Equals(_componentDC.componentDetailID)) {
 				return;				
 			}
 		}
 
-		List<ComponentDetailConfig> tmpDCS = new List<ComponentDetailConfig>();
-		tmpDCS.Add(_componentDC);
+		List<ComponentDetailConfig> currentComponentAdds = new List<ComponentDetailConfig>();
+		currentComponentAdds.Add(_componentDC);
 
 		if (_componentDC.componentID.Equals ("C00010")) {
-			string bgPath = "cloths" + "/" + tmpConfig.componentName.Trim () + "/";
+			string bgPath = "cloths" + "/" + component.componentName.Trim () + "/";
 			bgPath = bgPath + _componentDC.componentDetailPath.Trim ();
 			Sprite bg = Resources.Load<Sprite> (bgPath);
 
@@ -135,51 +135,51 @@ public class ListBank : MonoBehaviour {
 		}	
 		else if (_componentDC.componentID.Equals ("C00002")) {
 			// C00002 cannot be worn with C00007 or C00008, so both are removed first.
-			Component tmp = tmpCharacter.GetComponentInCharacterWithID ("C00007");
-			if (tmp) {
-				tmpCharacter.RemoveComponent (tmp);
+			Component mouthUpComponent = character.GetComponentInCharacterWithID ("C00007");
+			if (mouthUpComponent) {
+				character.RemoveComponent (mouthUpComponent);
 			}
 
-			tmp = tmpCharacter.GetComponentInCharacterWithID ("C00008");
-			if (tmp) {
-				tmpCharacter.RemoveComponent (tmp);
+			mouthUpComponent = character.GetComponentInCharacterWithID ("C00008");
+			if (mouthUpComponent) {
+				character.RemoveComponent (mouthUpComponent);
 			}
 
-			tmpCharacter.AddComponentObject (_componentDC);
+			character.AddComponentObject (_componentDC);
 		}
 		else if (_componentDC.componentID.Equals ("C00007") || _componentDC.componentID.Equals ("C00008")) {
-			Component tmpComp = tmpCharacter.GetComponentInCharacterWithID("C00002");
-			if (tmpComp) {
-				tmpCharacter.RemoveComponent (tmpComp);
+			Component mouthComponent = character.GetComponentInCharacterWithID("C00002");
+			if (mouthComponent) {
+				character.RemoveComponent (mouthComponent);
 			}
 
-			tmpCharacter.AddComponentObject (_componentDC);
+			character.AddComponentObject (_componentDC);
 
 			// C00007 and C00008 are worn as a pair. A missing partner is filled with its first
-			// detail whose componentLock is not 0. It is added to tmpDCS so undo removes or
-			// restores both together.
+			// detail whose componentLock is not 0. It is added to currentComponentAdds so undo
+			// removes or restores both together.
 			if (_componentDC.componentID.Equals ("C00007")) {
-				if (tmpCharacter.IsComponentInCharacterWithID ("C00008") == false) {
-					ComponentDetailConfig tDetail = MonoSingleton<ResourceLoader>.Instance.GetComoponentDetailConfigs ("C00008").Find (x => x.componentLock != 0);
+				if (character.IsComponentInCharacterWithID ("C00008") == false) {
+					ComponentDetailConfig unLockDC = MonoSingleton<ResourceLoader>.Instance.GetComoponentDetailConfigs ("C00008").Find (x => x.componentLock != 0);
 
-					tmpCharacter.AddComponentObject (tDetail);
-					tmpDCS.Add (tDetail);
+					character.AddComponentObject (unLockDC);
+					currentComponentAdds.Add (unLockDC);
 				}
 			}
 			else {
-				if (tmpCharacter.IsComponentInCharacterWithID ("C00007") == false) {
-					ComponentDetailConfig tDetail = MonoSingleton<ResourceLoader>.Instance.GetComoponentDetailConfigs ("C00007").Find (x => x.componentLock != 0);
+				if (character.IsComponentInCharacterWithID ("C00007") == false) {
+					ComponentDetailConfig unLockDC = MonoSingleton<ResourceLoader>.Instance.GetComoponentDetailConfigs ("C00007").Find (x => x.componentLock != 0);
 
-					tmpCharacter.AddComponentObject (tDetail);
-					tmpDCS.Add (tDetail);
+					character.AddComponentObject (unLockDC);
+					currentComponentAdds.Add (unLockDC);
 				}
 			}
 		}
 		else {
-			tmpCharacter.AddComponentObject (_componentDC);
+			character.AddComponentObject (_componentDC);
 		}
 
-		OnHistoryChange(tmpDCS);
+		OnHistoryChange(currentComponentAdds);
 	}
 
 	/// <summary>
@@ -189,22 +189,22 @@ public class ListBank : MonoBehaviour {
 		ClearComponentInCharacter ();
 		componentDetailHistory.Clear ();
 
-		List<CharacterDetailConfig> tmpCharacterDCS = MonoSingleton<ResourceLoader>.Instance.GetCharacterDetailConfigs (_characterCF.characterID);
+		List<CharacterDetailConfig> characterDCS = MonoSingleton<ResourceLoader>.Instance.GetCharacterDetailConfigs (_characterCF.characterID);
 
-		Sprite tmpBody = Resources.Load<Sprite> ("boss" + "/" + _characterCF.characterName.Trim ());
-		character.AddBodyToObject (tmpBody);
+		Sprite spriteBody = Resources.Load<Sprite> ("boss" + "/" + _characterCF.characterName.Trim ());
+		character.AddBodyToObject (spriteBody);
 
-		ComponentDetailConfig tmpDetailCF;
-		List<ComponentDetailConfig> tmpDetailDCS = new List<ComponentDetailConfig> ();
+		ComponentDetailConfig componentDC;
+		List<ComponentDetailConfig> currentComponentAdds = new List<ComponentDetailConfig> ();
 
-		foreach (CharacterDetailConfig tmp in tmpCharacterDCS) {
-			tmpDetailCF = MonoSingleton<ResourceLoader>.Instance.GetComponentDetailConfig (tmp.componentDetailID);
-			character.AddComponentObject (tmpDetailCF);	
+		foreach (CharacterDetailConfig characterDC in characterDCS) {
+			componentDC = MonoSingleton<ResourceLoader>.Instance.GetComponentDetailConfig (characterDC.componentDetailID);
+			character.AddComponentObject (componentDC);	
 
-			tmpDetailDCS.Add (tmpDetailCF);
+			currentComponentAdds.Add (componentDC);
 		}
 
-		componentDetailCurrentAdd = tmpDetailDCS;
+		componentDetailCurrentAdd = currentComponentAdds;
 	}
 
 	/// <summary>
@@ -214,49 +214,49 @@ public class ListBank : MonoBehaviour {
 	/// </summary>
 	public void ReAddComponentToCharacter() {
 		if (componentDetailHistory.Count > 0) {
-			List<ComponentDetailConfig> tmpDCS = componentDetailHistory.Pop ();
+			List<ComponentDetailConfig> lastOutComponents = componentDetailHistory.Pop ();
 
 			foreach (ComponentDetailConfig componentDC in componentDetailCurrentAdd) {
-				if (tmpDCS.Find(x => x.componentID.Equals(componentDC.componentID)) == null) {
+				if (lastOutComponents.Find(x => x.componentID.Equals(componentDC.componentID)) == null) {
 					character.RemoveComponent (character.GetComponentInCharacterWithID (componentDC.componentID));		
 				}
 			}
 
-			componentDetailCurrentAdd = tmpDCS;
-			Debug.Log ("ComponentDC SL: " + tmpDCS.Count);
+			componentDetailCurrentAdd = lastOutComponents;
+			Debug.Log ("ComponentDC SL: " + lastOutComponents.Count);
 
-			foreach (ComponentDetailConfig tmp in tmpDCS) {
-				if (tmp.componentID.Equals ("C00010")) {
-					var itmp = MonoSingleton<ResourceLoader>.Instance.GetComponentConfig(tmp.componentID);
-					string bgPath = "cloths" + "/" + itmp.componentName.Trim() + "/";
-					bgPath = bgPath + tmp.componentDetailPath.Trim();
+			foreach (ComponentDetailConfig componentDC in lastOutComponents) {
+				if (componentDC.componentID.Equals ("C00010")) {
+					var component = MonoSingleton<ResourceLoader>.Instance.GetComponentConfig(componentDC.componentID);
+					string bgPath = "cloths" + "/" + component.componentName.Trim() + "/";
+					bgPath = bgPath + componentDC.componentDetailPath.Trim();
 					Sprite bg = Resources.Load<Sprite>(bgPath);
 
 					Instance.background.sprite = bg;
 				}
-				else if (tmp.componentID.Equals ("C00002")) {
-					Component tmpComp = character.GetComponentInCharacterWithID ("C00007");
-					if (tmpComp) {
-						character.RemoveComponent (tmpComp);
+				else if (componentDC.componentID.Equals ("C00002")) {
+					Component mouthUpComponent = character.GetComponentInCharacterWithID ("C00007");
+					if (mouthUpComponent) {
+						character.RemoveComponent (mouthUpComponent);
 					}
 
-					tmpComp = character.GetComponentInCharacterWithID ("C00008");
-					if (tmpComp) {
-						character.RemoveComponent (tmpComp);
+					mouthUpComponent = character.GetComponentInCharacterWithID ("C00008");
+					if (mouthUpComponent) {
+						character.RemoveComponent (mouthUpComponent);
 					}
 
-					character.AddComponentObject (tmp);
+					character.AddComponentObject (componentDC);
 				}
-				else if (tmp.componentID.Equals ("C00007") || tmp.componentID.Equals ("C00008")) {
-					Component tmpComp = character.GetComponentInCharacterWithID("C00002");
-					if (tmpComp) {
-						character.RemoveComponent (tmpComp);
+				else if (componentDC.componentID.Equals ("C00007") || componentDC.componentID.Equals ("C00008")) {
+					Component mouthComponent = character.GetComponentInCharacterWithID("C00002");
+					if (mouthComponent) {
+						character.RemoveComponent (mouthComponent);
 					}
 
-					character.AddComponentObject (tmp);
+					character.AddComponentObject (componentDC);
 				}
 				else {
-					character.AddComponentObject (tmp);
+					character.AddComponentObject (componentDC);
 				}
 			}		
 		}
@@ -265,8 +265,8 @@ public class ListBank : MonoBehaviour {
 	private void ClearComponentInCharacter() {
 		// Destroy takes effect at the end of the frame, so destroying children while iterating the
 		// transform does not upset the loop.
-		foreach (Transform tmp in character.transform) {
-			GameObject.Destroy (tmp.gameObject);
+		foreach (Transform child in character.transform) {
+			GameObject.Destroy (child.gameObject);
 		}
 	}
 
