@@ -73,13 +73,11 @@ public class ItemMenuTween : MonoBehaviour
         {
             Debug.Log("Da vao day");
             MonoSingleton<ItemMenuOpen>.Instance.Active();
-            ToggleGroup tmp = GetComponentInChildren<ToggleGroup>();
-            tmp.SetAllTogglesOff();
+            GetComponentInChildren<ToggleGroup>().SetAllTogglesOff();
         }
         else {
 			MonoSingleton<ItemMenuOpen>.Instance.Active();
-			ToggleGroup tmp = GetComponentInChildren<ToggleGroup>();
-			tmp.SetAllTogglesOff();
+			GetComponentInChildren<ToggleGroup>().SetAllTogglesOff();
 		}
 
 		if (statusMenuTween) {
@@ -154,10 +152,9 @@ public class ItemMenuTween : MonoBehaviour
     }
 
 	IEnumerator OnSaveImage() {
-		string path = "Temp.PNG";
 		// The stored counter picks the file name, for example imageIndex 3 gives Screen3.PNG.
 		// Shares always reuse Share.PNG and replace the previous one.
-		path = "Screen" + imageIndex + ".PNG";
+		string path = "Screen" + imageIndex + ".PNG";
 
 		if (sharing) {
 			path = "Share.PNG";
