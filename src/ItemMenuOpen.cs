@@ -103,7 +103,7 @@ public class ItemMenuOpen : MonoSingleton<ItemMenuOpen>
 					if(!PlayerPrefs.HasKey("FirstSurprise"))
 					{
 						/*Get Random DC from componentDC with id*/
-						AddComponentToCharacter(MonoSingleton<ResourceLoader>.Instance.GetRandomConponentDetailConfig(_componentID));
+						AddComponentToCharacter(MonoSingleton<ResourceLoader>.Instance.GetRandomComponentDetailConfig(_componentID));
 
 
 						PlayerPrefs.SetInt("FirstSurprise", 1);	
@@ -113,7 +113,7 @@ public class ItemMenuOpen : MonoSingleton<ItemMenuOpen>
 					if(MonoSingleton<ShopController>.Instance.UseCoin(10))
 					{
 						/*Get Random DC from componentDC with id*/
-						AddComponentToCharacter(MonoSingleton<ResourceLoader>.Instance.GetRandomConponentDetailConfig(_componentID));
+						AddComponentToCharacter(MonoSingleton<ResourceLoader>.Instance.GetRandomComponentDetailConfig(_componentID));
 					}
 					else
 					{
@@ -134,7 +134,7 @@ public class ItemMenuOpen : MonoSingleton<ItemMenuOpen>
 			if(MonoSingleton<ShopController>.Instance.UseCoin(10))
 				{
 					/*Get Random DC from componentDC with id*/
-					AddComponentToCharacter(MonoSingleton<ResourceLoader>.Instance.GetRandomConponentDetailConfig(_componentID));
+					AddComponentToCharacter(MonoSingleton<ResourceLoader>.Instance.GetRandomComponentDetailConfig(_componentID));
 				}
 				else
 				{
@@ -198,7 +198,7 @@ public class ItemMenuOpen : MonoSingleton<ItemMenuOpen>
 			{
 				if(!character.IsComponentInCharacterWithID("C00008"))
 				{
-					ComponentDetailConfig unLockDC = MonoSingleton<ResourceLoader>.Instance.GetComoponentDetailConfigs("C00008").Find(x=>x.componentLock != 0); /*LINQ find out an item unlocked*/
+					ComponentDetailConfig unLockDC = MonoSingleton<ResourceLoader>.Instance.GetComponentDetailConfigs("C00008").Find(x=>x.componentLock != 0); /*LINQ find out an item unlocked*/
 					character.AddComponentObject(unLockDC);
 					currentComponentAdds.Add(unLockDC);
 				}
@@ -207,7 +207,7 @@ public class ItemMenuOpen : MonoSingleton<ItemMenuOpen>
 			{
 				if(!character.IsComponentInCharacterWithID("C00007"))
 				{
-					ComponentDetailConfig unLockDC = MonoSingleton<ResourceLoader>.Instance.GetComoponentDetailConfigs("C00007").Find(x=>x.componentLock != 0); /*LINQ find out an item unlocked*/
+					ComponentDetailConfig unLockDC = MonoSingleton<ResourceLoader>.Instance.GetComponentDetailConfigs("C00007").Find(x=>x.componentLock != 0); /*LINQ find out an item unlocked*/
 					character.AddComponentObject(unLockDC);
 					currentComponentAdds.Add(unLockDC);
 				}
@@ -378,7 +378,7 @@ public class ItemMenuOpen : MonoSingleton<ItemMenuOpen>
 		if(activeChangeMenu)
 		{
 			componentDetails.Clear();
-			componentDetails = MonoSingleton<ResourceLoader>.Instance.GetComoponentDetailConfigs(componentID);
+			componentDetails = MonoSingleton<ResourceLoader>.Instance.GetComponentDetailConfigs(componentID);
 			SortComponentByLock();
 			if(componentDetails.Count > 0)
 			{
@@ -542,7 +542,7 @@ public class ItemMenuOpen : MonoSingleton<ItemMenuOpen>
 					{
 						if(!character.IsComponentInCharacterWithID("C00008"))
 						{
-							ComponentDetailConfig unLockDC = MonoSingleton<ResourceLoader>.Instance.GetComoponentDetailConfigs("C00008").Find(x=>x.componentLock != 0); /*LINQ find out an item unlocked*/
+							ComponentDetailConfig unLockDC = MonoSingleton<ResourceLoader>.Instance.GetComponentDetailConfigs("C00008").Find(x=>x.componentLock != 0); /*LINQ find out an item unlocked*/
 							character.AddComponentObject(unLockDC);
 							currentComponentAdds.Add(unLockDC);
 						}
@@ -551,7 +551,7 @@ public class ItemMenuOpen : MonoSingleton<ItemMenuOpen>
 					{
 						if(!character.IsComponentInCharacterWithID("C00007"))
 						{
-							ComponentDetailConfig unLockDC = MonoSingleton<ResourceLoader>.Instance.GetComoponentDetailConfigs("C00007").Find(x=>x.componentLock != 0); /*LINQ find out an item unlocked*/
+							ComponentDetailConfig unLockDC = MonoSingleton<ResourceLoader>.Instance.GetComponentDetailConfigs("C00007").Find(x=>x.componentLock != 0); /*LINQ find out an item unlocked*/
 							character.AddComponentObject(unLockDC);
 							currentComponentAdds.Add(unLockDC);
 						}

@@ -111,11 +111,11 @@ public class ItemMenuTween : MonoBehaviour
 		}
 
 		if (shareButton != null) {
-			shareButton.GetComponent<Button>().onClick.AddListener(OnShareClickHanle);
+			shareButton.GetComponent<Button>().onClick.AddListener(OnShareClickHandle);
 		}
 	}
 
-	private void OnShareClickHanle() {
+	private void OnShareClickHandle() {
 		// Set before saving, so OnSaveImage writes Share.PNG and opens the share sheet instead of
 		// the success dialog. OnSaveImage, or No to the "already exists" question, clears the flag.
 		sharing = true;
@@ -195,7 +195,7 @@ public class ItemMenuTween : MonoBehaviour
 					if (gameStart != null) {
 						// Before the start screen is shown, the background goes back to the first
 						// C00010 entry.
-						var backgroundDC = MonoSingleton<ResourceLoader>.Instance.GetComoponentDetailConfigs("C00010").FirstOrDefault();
+						var backgroundDC = MonoSingleton<ResourceLoader>.Instance.GetComponentDetailConfigs("C00010").FirstOrDefault();
 						var component = MonoSingleton<ResourceLoader>.Instance.GetComponentConfig(backgroundDC.componentID);
 						string bgPath = "cloths" + "/" + component.componentName.Trim() + "/";
 						bgPath = bgPath + backgroundDC.componentDetailPath.Trim();
@@ -217,7 +217,7 @@ public class ItemMenuTween : MonoBehaviour
 		}
 		else {
 			if (gameStart != null) {
-				var backgroundDC = MonoSingleton<ResourceLoader>.Instance.GetComoponentDetailConfigs("C00010").FirstOrDefault();
+				var backgroundDC = MonoSingleton<ResourceLoader>.Instance.GetComponentDetailConfigs("C00010").FirstOrDefault();
 				var component = MonoSingleton<ResourceLoader>.Instance.GetComponentConfig(backgroundDC.componentID);
 				string bgPath = "cloths" + "/" + component.componentName.Trim() + "/";
 				bgPath = bgPath + backgroundDC.componentDetailPath.Trim();

@@ -104,7 +104,7 @@ public class ListBank : MonoBehaviour {
 
 		// A surprise item costs 10 coins. If UseCoin fails, nothing changes.
 		if (MonoSingleton<ShopController>.Instance.UseCoin (10)) {
-			AddComponentToCharacter (MonoSingleton<ResourceLoader>.Instance.GetRandomConponentDetailConfig (_componentID));
+			AddComponentToCharacter (MonoSingleton<ResourceLoader>.Instance.GetRandomComponentDetailConfig (_componentID));
 		}
 	}
 
@@ -160,7 +160,7 @@ public class ListBank : MonoBehaviour {
 			// removes or restores both together.
 			if (_componentDC.componentID.Equals ("C00007")) {
 				if (character.IsComponentInCharacterWithID ("C00008") == false) {
-					ComponentDetailConfig unLockDC = MonoSingleton<ResourceLoader>.Instance.GetComoponentDetailConfigs ("C00008").Find (x => x.componentLock != 0);
+					ComponentDetailConfig unLockDC = MonoSingleton<ResourceLoader>.Instance.GetComponentDetailConfigs ("C00008").Find (x => x.componentLock != 0);
 
 					character.AddComponentObject (unLockDC);
 					currentComponentAdds.Add (unLockDC);
@@ -168,7 +168,7 @@ public class ListBank : MonoBehaviour {
 			}
 			else {
 				if (character.IsComponentInCharacterWithID ("C00007") == false) {
-					ComponentDetailConfig unLockDC = MonoSingleton<ResourceLoader>.Instance.GetComoponentDetailConfigs ("C00007").Find (x => x.componentLock != 0);
+					ComponentDetailConfig unLockDC = MonoSingleton<ResourceLoader>.Instance.GetComponentDetailConfigs ("C00007").Find (x => x.componentLock != 0);
 
 					character.AddComponentObject (unLockDC);
 					currentComponentAdds.Add (unLockDC);
@@ -320,7 +320,7 @@ public class ListBank : MonoBehaviour {
 		if (activeChangeMenu) {
 			componentDetails.Clear ();
 
-			componentDetails = MonoSingleton<ResourceLoader>.Instance.GetComoponentDetailConfigs (componentID);
+			componentDetails = MonoSingleton<ResourceLoader>.Instance.GetComponentDetailConfigs (componentID);
 
 			SortComponentByLock ();
 

@@ -46,7 +46,7 @@ public class ResourceLoader : MonoSingleton<ResourceLoader> {
 	/// <summary>
 	/// A new list at each call: the callers clear the one they hold.
 	/// </summary>
-	public List<ComponentDetailConfig> GetComoponentDetailConfigs(string _componentID) {
+	public List<ComponentDetailConfig> GetComponentDetailConfigs(string _componentID) {
 		return componentDetailConfigs.FindAll(x => x.componentID.Equals(_componentID));
 	}
 
@@ -61,8 +61,8 @@ public class ResourceLoader : MonoSingleton<ResourceLoader> {
 	/// <summary>
 	/// Any detail of the component, locked ones included; null when it has none.
 	/// </summary>
-	public ComponentDetailConfig GetRandomConponentDetailConfig(string _componentID) {
-		List<ComponentDetailConfig> details = GetComoponentDetailConfigs(_componentID);
+	public ComponentDetailConfig GetRandomComponentDetailConfig(string _componentID) {
+		List<ComponentDetailConfig> details = GetComponentDetailConfigs(_componentID);
 		return details.Count > 0 ? details[random.Next(details.Count)] : null;
 	}
 }
